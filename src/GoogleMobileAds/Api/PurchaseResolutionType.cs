@@ -1,0 +1,16 @@
+namespace GoogleMobileAds.Api
+{
+    /// <summary>
+    /// The purchase resolution type
+    /// </summary>
+    public enum PurchaseResolutionType
+    {
+        /// <summary>
+        /// Failure is 0, so an unset resolution reads as Failure.
+        /// </summary>
+        Failure,
+        Success,
+        Cancelled,
+        InvalidProduct,
+    }
+}
