@@ -49,7 +49,7 @@ public class LevelSelection : MonoBehaviour {
         }
         Panel1.SetActive(true);
         Panel2.SetActive(false);
-
+        SetLocks();
         
     }
 	
