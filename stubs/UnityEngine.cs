@@ -20,7 +20,7 @@ namespace UnityEngine
         public static Action<int> BuildScene;
         public static readonly List<GameObject> Objects = new List<GameObject>();
         /// <summary>Game time in seconds, scaled by Time.timeScale.</summary>
-        public static float time;
+        internal static float time;
         internal static AsyncOperation loading;
         static int frame;
         static readonly List<Routine> routines = new List<Routine>();
