@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The level's manager. Completing a level unlocks the next one in level selection through the
-/// PlayerPrefs keys that LevelSelection reads, neither past 10.
+/// PlayerPrefs keys that LevelSelection reads, neither lowered nor past 10.
 /// </summary>
 public class GamePlay : MonoBehaviour
 {
@@ -13,14 +13,17 @@ public class GamePlay : MonoBehaviour
 
     void Start()
     {
-        level = PlayerPrefs.GetInt("level");
+        level = PlayerPrefs.GetInt("SelectedLevel");
     }
 
     public void LevelComplete()
     {
         LevelCompleteScreen.SetActive(true);
         int next = Mathf.Min(level + 1, 10);
-        PlayerPrefs.SetInt("level", next);
+        if (PlayerPrefs.GetInt("level") < next)
+        {
+            PlayerPrefs.SetInt("level", next);
+        }
         if (PlayerPrefs.GetInt("CompletedLevel") < next)
         {
             PlayerPrefs.SetInt("CompletedLevel", next);

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Level menu state lives in PlayerPrefs. "level" is the highest unlocked level, starting at 1.
-/// "CompletedLevel" counts from 1.
+/// "CompletedLevel" counts from 1. "SelectedLevel" is the level chosen to play.
 /// </summary>
 public class LevelSelection : MonoBehaviour {
 
@@ -78,7 +78,7 @@ public class LevelSelection : MonoBehaviour {
     public void PlayLevel(int num)
     {
         LoadingImage.SetActive(true);
-        PlayerPrefs.SetInt("level", num);
+        PlayerPrefs.SetInt("SelectedLevel", num);
         StartCoroutine(AsynchronousLoad(2));
     }
     /// <summary>
@@ -214,7 +214,7 @@ public class LevelSelection : MonoBehaviour {
         if (x == 0)
         {
             LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 1);
+            PlayerPrefs.SetInt("SelectedLevel", 1);
             StartCoroutine( AsynchronousLoad(2));
            
         }
@@ -222,7 +222,7 @@ public class LevelSelection : MonoBehaviour {
         else if (x == 1)
         {
             LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 2);
+            PlayerPrefs.SetInt("SelectedLevel", 2);
            StartCoroutine( AsynchronousLoad(2));
             
 
@@ -231,7 +231,7 @@ public class LevelSelection : MonoBehaviour {
         else if (x == 2)
         {
             LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 3);
+            PlayerPrefs.SetInt("SelectedLevel", 3);
             StartCoroutine( AsynchronousLoad(2));
            
         }
@@ -239,7 +239,7 @@ public class LevelSelection : MonoBehaviour {
         else if (x == 3)
         {
             LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 4);
+            PlayerPrefs.SetInt("SelectedLevel", 4);
             StartCoroutine( AsynchronousLoad(2));
             
         }
@@ -247,7 +247,7 @@ public class LevelSelection : MonoBehaviour {
         else if (x == 4)
         {
              LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 5);
+            PlayerPrefs.SetInt("SelectedLevel", 5);
             StartCoroutine( AsynchronousLoad(2));
            
         }
@@ -255,14 +255,14 @@ public class LevelSelection : MonoBehaviour {
         else if (x == 5)
         {
             LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 6);
+            PlayerPrefs.SetInt("SelectedLevel", 6);
             StartCoroutine( AsynchronousLoad(2));
             
         }
         else if (x == 6)
         {
           LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 7);
+            PlayerPrefs.SetInt("SelectedLevel", 7);
             StartCoroutine( AsynchronousLoad(2));
           
         }
@@ -270,21 +270,21 @@ public class LevelSelection : MonoBehaviour {
         else if (x == 7)
         {
             LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 8);
+            PlayerPrefs.SetInt("SelectedLevel", 8);
             StartCoroutine( AsynchronousLoad(2));
            
         }
         else if (x == 8)
         {
             LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 9);
+            PlayerPrefs.SetInt("SelectedLevel", 9);
             StartCoroutine( AsynchronousLoad(2));
           
         }
         else if (x == 9)
         {
             LoadingImage.SetActive(true);
-            PlayerPrefs.SetInt("level", 10);
+            PlayerPrefs.SetInt("SelectedLevel", 10);
             StartCoroutine (AsynchronousLoad(2));
             
         }

@@ -57,7 +57,8 @@ public class MainMenu : MonoBehaviour
     }
     public void NeverRate()
     {
-        PlayerPrefs.SetInt("RateUs", 0);
+        // Past the trigger, as after rating, so the dialog never opens by itself again.
+        PlayerPrefs.SetInt("RateUs", 4);
         ConsoliAds.Instance.LogScreen("Rate Never button click");
         RateUsDialog.SetActive(false);
     }

@@ -115,7 +115,8 @@ public class Player : MonoBehaviour
                 // Cleared before anything else, so one press yields at most one shot.
                 _shoot = false;
 
-                // Firing while the walk clip plays still uses up the press, but no round is spent.
+                // Firing while the walk clip plays still uses up the press, but no round is spent
+                // and the button comes back at once.
                 if (bulletCount <= 8 && !anim.IsPlaying("walk_inPlace"))
                 {
 
@@ -156,6 +157,10 @@ public class Player : MonoBehaviour
                         StartCoroutine("AutoReload");
                     }
                 }
+                else
+                {
+                    ShootButton.interactable = true;
+                }
             }
             else if (_shoot == true)
             {
@@ -171,6 +176,10 @@ public class Player : MonoBehaviour
                     {
                         StartCoroutine("AutoReload");
                     }
+                }
+                else
+                {
+                    ShootButton.interactable = true;
                 }
             }
         }
@@ -198,7 +207,8 @@ public class Player : MonoBehaviour
     public void Firee()
     {
         _shoot = true;
-        // The button stays off until FireWait finishes, so at most one shot is pending.
+        // The button stays off until FireWait finishes or the press is used up while walking, so at
+        // most one shot is pending.
         ShootButton.interactable = false;
         print("inside fire/ true");
     }

@@ -81,7 +81,7 @@ public class GameTests
     }
 
     [Fact]
-    public void RateNowOpensTheStoreAndLaterOrNeverResetTheCount()
+    public void RateNowAndNeverPassTheTriggerAndLaterResetsTheCount()
     {
         Scenes.Click("Rate Us");
         Assert.True(Shown("RateUsDialog"));
@@ -89,13 +89,13 @@ public class GameTests
         Assert.Contains("Open URL: market://details?id=com.example.shooter", output.ToString());
         Assert.False(Shown("RateUsDialog"));
         Assert.Equal(4, PlayerPrefs.GetInt("RateUs"));
-        foreach (var answer in new[] { "Later", "Never" })
+        foreach (var (answer, count) in new[] { ("Later", 0), ("Never", 4) })
         {
             PlayerPrefs.SetInt("RateUs", 2);
             Scenes.Click("Rate Us");
             Scenes.Click(answer);
             Assert.False(Shown("RateUsDialog"));
-            Assert.Equal(0, PlayerPrefs.GetInt("RateUs"));
+            Assert.Equal(count, PlayerPrefs.GetInt("RateUs"));
         }
     }
 
@@ -139,10 +139,12 @@ public class GameTests
     [Fact]
     public void ALevelButtonStoresTheLevelAndLoadsItWhileTheBarFills()
     {
+        PlayerPrefs.SetInt("level", 4);
         Engine.Load(1);
         Scenes.Click("Level 1");
         Assert.True(Shown("LoadingImage"));
-        Assert.Equal(1, PlayerPrefs.GetInt("level"));
+        Assert.Equal(1, PlayerPrefs.GetInt("SelectedLevel"));
+        Assert.Equal(4, PlayerPrefs.GetInt("level"));
         Engine.Run(0.06f);
         Assert.Equal(1, Get<Image>().fillAmount);
         Assert.True(Shown("LevelSelection"));
@@ -157,9 +159,9 @@ public class GameTests
         Engine.Load(1);
         Engine.Frame();
         Get<LevelSelection>().Select(6);
-        Assert.Equal(7, PlayerPrefs.GetInt("level"));
+        Assert.Equal(7, PlayerPrefs.GetInt("SelectedLevel"));
         Get<LevelSelection>().PlayLevel(6);
-        Assert.Equal(6, PlayerPrefs.GetInt("level"));
+        Assert.Equal(6, PlayerPrefs.GetInt("SelectedLevel"));
         Engine.Run(0.2f);
         Assert.True(Shown("Player"));
     }
@@ -267,6 +269,7 @@ public class GameTests
         Scenes.Click("Shoot");
         Engine.Run(0.82f);
         Assert.Equal("8", Get<Text>().text);
+        Assert.True(Pressable("Shoot"));
     }
 
     [Fact]
@@ -277,6 +280,7 @@ public class GameTests
         Assert.True(Shown("LevelComplete"));
         Engine.Load(1);
         Engine.Frame();
+        Assert.False(Shown("Lock 2"));
         Assert.True(Pressable("Level 2"));
         Assert.False(Pressable("Level 3"));
         Assert.True(Find("Completed 1").activeSelf);
@@ -286,9 +290,10 @@ public class GameTests
     public void CompletingNeverLowersTheProgressNorPassesTen()
     {
         PlayerPrefs.SetInt("CompletedLevel", 5);
+        PlayerPrefs.SetInt("level", 5);
         Play();
         Scenes.Enter("PickUp");
-        Assert.Equal(2, PlayerPrefs.GetInt("level"));
+        Assert.Equal(5, PlayerPrefs.GetInt("level"));
         Assert.Equal(5, PlayerPrefs.GetInt("CompletedLevel"));
         PlayerPrefs.SetInt("CompletedLevel", 10);
         Engine.Load(1);
