@@ -20,14 +20,14 @@ public class LevelSelection : MonoBehaviour {
     public Button PreviousButton;
 
     public GameObject Loading;
-    AudioSource ad;
+    AudioSource aud;
 
     // Use this for initialization
     void Start () {
         // Shows an interstitial every time the menu starts.
         ConsoliAds.Instance.ShowInterstitial(1);
         ConsoliAds.Instance.LogScreen("Level selection " );
-            ad = GetComponent<AudioSource>();
+            aud = GetComponent<AudioSource>();
       
 
         // GetInt returns 0 for a missing key, so the first run stores 1.
@@ -204,14 +204,14 @@ public class LevelSelection : MonoBehaviour {
 
 
     /// <summary>
-    /// x is the zero-based button index, and the stored level is x+1. Values outside 0-9 only log
-    /// the screen.
+    /// index is the zero-based button index, and the stored level is index+1. Values outside 0-9
+    /// only log the screen.
     /// </summary>
-    public void Select(int x)
+    public void Select(int index)
     {
         ConsoliAds.Instance.LogScreen("Level Selected");
 
-        if (x == 0)
+        if (index == 0)
         {
             LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 1);
@@ -219,7 +219,7 @@ public class LevelSelection : MonoBehaviour {
            
         }
 
-        else if (x == 1)
+        else if (index == 1)
         {
             LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 2);
@@ -228,7 +228,7 @@ public class LevelSelection : MonoBehaviour {
 
         }
 
-        else if (x == 2)
+        else if (index == 2)
         {
             LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 3);
@@ -236,7 +236,7 @@ public class LevelSelection : MonoBehaviour {
            
         }
 
-        else if (x == 3)
+        else if (index == 3)
         {
             LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 4);
@@ -244,7 +244,7 @@ public class LevelSelection : MonoBehaviour {
             
         }
 
-        else if (x == 4)
+        else if (index == 4)
         {
              LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 5);
@@ -252,14 +252,14 @@ public class LevelSelection : MonoBehaviour {
            
         }
 
-        else if (x == 5)
+        else if (index == 5)
         {
             LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 6);
             StartCoroutine( AsynchronousLoad(2));
             
         }
-        else if (x == 6)
+        else if (index == 6)
         {
           LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 7);
@@ -267,21 +267,21 @@ public class LevelSelection : MonoBehaviour {
           
         }
 
-        else if (x == 7)
+        else if (index == 7)
         {
             LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 8);
             StartCoroutine( AsynchronousLoad(2));
            
         }
-        else if (x == 8)
+        else if (index == 8)
         {
             LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 9);
             StartCoroutine( AsynchronousLoad(2));
           
         }
-        else if (x == 9)
+        else if (index == 9)
         {
             LoadingImage.SetActive(true);
             PlayerPrefs.SetInt("SelectedLevel", 10);
@@ -293,7 +293,7 @@ public class LevelSelection : MonoBehaviour {
 
     public void BackButton()
     {
-        ad.PlayOneShot(ad.clip);
+        aud.PlayOneShot(aud.clip);
         UnityEngine.SceneManagement.SceneManager.LoadScene(0);
     }
 	

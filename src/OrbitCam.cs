@@ -11,8 +11,8 @@ public class OrbitCam : MonoBehaviour
     float currentX;
     float currentY;
 
-    private float sentivityX = 4.0f;
-    private float senstivityY = 1.0f;
+    private float sensitivityX = 4.0f;
+    private float sensitivityY = 1.0f;
 
     public float distance = 0;
 

@@ -13,7 +13,7 @@ public class Player : MonoBehaviour
     public GameObject OutdoorPlane;
     public GameObject IndoorPlane;
     /// <summary>
-    /// bulletCount counts shots since the last reload. magzine counts rounds left, so the two add
+    /// bulletCount counts shots since the last reload. magazine counts rounds left, so the two add
     /// up to 8.
     /// </summary>
     int hitCount, bulletCount;
@@ -21,9 +21,9 @@ public class Player : MonoBehaviour
     AudioSource ReloadAudio;
     public AudioSource shootAudio;
     Animation anim;
-    Animator Eanim;
+    Animator enemyAnim;
 
-    int magzine = 8;
+    int magazine = 8;
     int enemyHit;
     GameObject enemy;
 
@@ -48,14 +48,14 @@ public class Player : MonoBehaviour
         Time.timeScale = 0.7f;
 
         anim.CrossFade("stylish_flip", 3.5f);
-        StartCoroutine(WaitSormeTiem(2.1f));
+        StartCoroutine(WaitSomeTime(2.1f));
         OutdoorPlane.SetActive(true);
         Camera.main.farClipPlane = 500;
     }
 
-    IEnumerator WaitSormeTiem(float x)
+    IEnumerator WaitSomeTime(float seconds)
     {
-        yield return new WaitForSeconds(x);
+        yield return new WaitForSeconds(seconds);
         Time.timeScale = 0.3f;
         MissionStatment.SetActive(true);
     }
@@ -94,7 +94,7 @@ public class Player : MonoBehaviour
             anim.CrossFade("ready_idle");
         }
 
-        bulletCountText.text = magzine.ToString();
+        bulletCountText.text = magazine.ToString();
     }
 
     /// <summary>
@@ -124,14 +124,14 @@ public class Player : MonoBehaviour
 
                     // The Animator is cached per target. It is nulled on a kill so that the next
                     // enemy's Animator gets fetched.
-                    if (!Eanim)
+                    if (!enemyAnim)
                     {
-                        Eanim = enemy.GetComponent<Animator>();
+                        enemyAnim = enemy.GetComponent<Animator>();
                     }
 
                     enemyHit++;
-                    Eanim.SetBool("hit", true);
-                    Eanim.SetBool("Idle", false);
+                    enemyAnim.SetBool("hit", true);
+                    enemyAnim.SetBool("Idle", false);
 
                     // enemyHit starts at 0, so the first hit already kills and the counter resets.
                     if (enemyHit == 1)
@@ -139,7 +139,7 @@ public class Player : MonoBehaviour
                         enemy.GetComponent<BoxCollider>().enabled = false;
                         hitData.collider.gameObject.GetComponent<EnemyScript>()._Edead = true;
                         _dead = true;
-                        Eanim = null;
+                        enemyAnim = null;
                         gm.enemiesCount++;
                         enemyHit = 0;
                     }
@@ -147,7 +147,7 @@ public class Player : MonoBehaviour
                     // The muzzle flash, the sound and the re-enabled button come 0.8 s after the
                     // round is counted.
                     StartCoroutine(FireWait());
-                    magzine--;
+                    magazine--;
                     bulletCount++;
                     anim.CrossFade("grab_and_slam");
                     // AutoReload resets both counters before its first yield, so the refill
@@ -169,7 +169,7 @@ public class Player : MonoBehaviour
                 if (bulletCount <= 8 && !anim.IsPlaying("walk_inPlace"))
                 {
                     StartCoroutine(FireWait());
-                    magzine--;
+                    magazine--;
                     bulletCount++;
                     anim.CrossFade("grab_and_slam");
                     if (bulletCount == 8)
@@ -213,15 +213,15 @@ public class Player : MonoBehaviour
         print("inside fire/ true");
     }
 
-    void OnTriggerEnter(Collider cl)
+    void OnTriggerEnter(Collider other)
     {
         // A PickUp trigger completes the level and a Fall trigger fails it.
-        if (cl.tag == "PickUp")
+        if (other.tag == "PickUp")
         {
             gm.LevelComplete();
 
         }
-        else if (cl.tag == "Fall")
+        else if (other.tag == "Fall")
         {
             CallLevelFail();
         }
@@ -254,7 +254,7 @@ public class Player : MonoBehaviour
 
     IEnumerator AutoReload()
     {
-        magzine = 8;
+        magazine = 8;
         bulletCount = 0;
         yield return new WaitForSeconds(1.5f);
     }
