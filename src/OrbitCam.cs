@@ -53,7 +53,6 @@ public class OrbitCam : MonoBehaviour
 
     void LateUpdate()
     {
-        Vector3 dir = new Vector3(0, 0, -distance);
         // Pitch is negated so that a positive Mouse Y delta tilts the view upward.
         Quaternion rotation = Quaternion.Euler(-currentY, currentX, 0);
         CamTransform.localRotation = rotation;

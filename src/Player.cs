@@ -190,7 +190,7 @@ public class Player : MonoBehaviour
         yield return new WaitForSeconds(0.8f);
 
         // The flash is spawned at muzzlePoint and removed after 0.2 s.
-        GameObject fire = (GameObject)Instantiate(muzzle, muzzlePoint.transform.position, muzzlePoint.transform.rotation);
+        GameObject fire = Instantiate(muzzle, muzzlePoint.transform.position, muzzlePoint.transform.rotation);
         shootAudio.PlayOneShot(shootAudio.clip);
         Destroy(fire, 0.2f);
         ShootButton.interactable = true;

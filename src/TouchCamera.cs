@@ -64,14 +64,14 @@ public class TouchCamera : MonoBehaviour
                 Vector2 newTouchVector = newTouchPositions[0] - newTouchPositions[1];
                 float newTouchDistance = newTouchVector.magnitude;
 
-                // Moves out by the old finger midpoint at the old size, and line 65 moves back by
-                // the new midpoint at the new size. This keeps the world point under the fingers
+                // Moves out by the old finger midpoint at the old size, and the line after the zoom
+                // moves back by the new midpoint at the new size. This keeps the world point under the fingers
                 // fixed.
                 transform.position += transform.TransformDirection((Vector3)((oldTouchPositions[0] + oldTouchPositions[1] - screen) * GetComponent<Camera>().orthographicSize / screen.y));
 
                 // The cross product over both lengths is the sine of the turn. The clamp keeps
                 // Asin defined, and dividing by the radians-per-degree constant gives degrees.
-                transform.localRotation *= Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1, 1)) / 0.0174532925f));
+                transform.localRotation *= Quaternion.Euler(new Vector3(0, 0, Mathf.Asin(Mathf.Clamp((oldTouchVector.y * newTouchVector.x - oldTouchVector.x * newTouchVector.y) / oldTouchDistance / newTouchDistance, -1, 1)) / Mathf.Deg2Rad));
 
                 // Spreading the fingers to twice their distance halves the size, which zooms in.
                 GetComponent<Camera>().orthographicSize *= oldTouchDistance / newTouchDistance;

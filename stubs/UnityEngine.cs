@@ -98,14 +98,14 @@ namespace UnityEngine
         public static implicit operator bool(Object o) => (object)o != null && !o.destroyed;
 
         /// <summary>A copy of a GameObject's name, tag and state at a position and rotation.</summary>
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            var o = (GameObject)original;
+            var o = original as GameObject;
             var copy = new GameObject(o.name + "(Clone)") { tag = o.tag };
             copy.SetActive(o.activeSelf);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            return copy;
+            return copy as T;
         }
 
         /// <summary>Destroys now, or after t seconds of game time.</summary>
